@@ -26,6 +26,11 @@ public class UseItem : MonoBehaviour
 						GetComponent<UnityEngine.UI.Button> ().interactable = false;
 		}
 
+		void NonSet ()
+		{
+				GetComponent<UnityEngine.UI.Button> ().interactable = false;
+		}
+
 		void Update ()
 		{
 				// Locks the button for good once the stage has failed or been cleared.

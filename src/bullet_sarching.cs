@@ -12,7 +12,7 @@ public class bullet_sarching : MonoBehaviour
             // 0.1 s before removal.
             col.GetComponent<Collider>().enabled = false;
             Destroy(col.gameObject, 0.1f);
-            body.SendMessage("drink");
+            body.SendMessage("drink", col.transform.position);
         }
     }
 }

@@ -23,12 +23,35 @@ public class options : MonoBehaviour
     {
         menu.enabled = false;
         option.enabled = true;
+        Masters.Menu = false;
     }
 
     public void unhide()
     {
         menu.enabled = true;
         option.enabled = false;
+        Masters.Menu = true;
+    }
+
+    void hiden()
+    {
+        menu.enabled = false;
+        option.enabled = false;
+    }
+
+    void here()
+    {
+        hide();
+    }
+
+    void swt()
+    {
+        hide();
+    }
+
+    void switchs()
+    {
+        hide();
     }
 
     public void giveUp()
