@@ -38,7 +38,10 @@ public static class Scenes
     public static GameObject Obj(string name, GameObject parent = null, params Type[] types)
     {
         var g = new GameObject(name, types);
-        if (parent) g.transform.parent = parent.transform;
+        if (!parent) return g;
+        g.transform.parent = parent.transform;
+        g.transform.localPosition = Vector3.zero;
+        g.transform.localRotation = Quaternion.identity;
         return g;
     }
 

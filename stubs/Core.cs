@@ -328,6 +328,7 @@ namespace UnityEngine
         {
             for (int f = 0; f < frames; f++)
             {
+                Time.frameCount++;
                 LoadPending();
                 List<MonoBehaviour> live = Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
                 foreach (MonoBehaviour b in live)
@@ -338,7 +339,6 @@ namespace UnityEngine
                 Call(live, "LateUpdate");
                 Call(live, "OnGUI");
                 foreach (var d in doomed.Where(d => d.time <= Time.time + 1e-4f).ToList()) { doomed.Remove(d); Kill(d.obj); }
-                Time.frameCount++;
                 Input.EndFrame();
             }
         }
