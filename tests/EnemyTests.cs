@@ -92,9 +92,10 @@ public class EnemyTests
         Masters.isFaul = true;
         Masters.isScore = 0;
         Play.Hit(foul, foul, new Vector3(9, 0, 0));
+        Play.Hit(weak, weak, new Vector3(9, 0, 0));
         Host.Run(1.1f);
-        Assert.Equal(70, Masters.isScore);
-        Assert.True(foul);
+        Assert.Equal(70 + 40, Masters.isScore);
+        Assert.True(foul && weak);
         Masters.isFaul = false;
 
         GameObject low = Ball(e2.transform.position + new Vector3(0, 1, 2)), high = Ball(e2.transform.position + new Vector3(0, 2, 2));

@@ -29,6 +29,10 @@ public class StageTests
     {
         Play.Title();
         Play.Stage(1);
+        Scenes.Obj("fire sound").AddComponent<AS_main>();
+        GameObject.Find("see").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+        GameObject.Find("see").SendMessage("hi");
+        Assert.Equal(4f, Masters.heighting);
         Assert.Equal("× 3", Play.Shots);
         Play.Fire(1.5f);
         Assert.Equal("× 1", Play.Shots);
@@ -46,6 +50,7 @@ public class StageTests
         Input.SetMouse(false, new Vector3(640, 360, 0));
         Host.Step();
         Assert.Equal("× 0", Play.Shots);
+        Assert.Equal("Cannon_1", GameObject.Find("fire sound").transform.parent.gameObject.name);
 
         Transform rig = GameObject.Find("CameraRig").transform;
         foreach (float x in new[] { 600f, 660f }) { Input.SetMouse(true, new Vector3(x, 300, 0)); Host.Step(); }
@@ -102,7 +107,7 @@ public class StageTests
         Assert.Equal(2, Clear(1, "abcde", () =>
         {
             Play.Fire(2.1f);
-            foreach (GameObject b in GameObject.FindGameObjectsWithTag("blocks")) b.SendMessage("crush_brock");
+            foreach (GameObject b in GameObject.FindGameObjectsWithTag("blocks")) { b.SendMessage("V_clacks"); b.SendMessage("V_clacks"); }
         }));
         Assert.Equal(4 * 500 + 550, Masters.area_A.score[1]);
         Assert.Equal(0, Masters.area_A.StageProgress);
