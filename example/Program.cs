@@ -192,15 +192,15 @@ public static class Program
         GameObject.Find("title image").GetComponent<TimageFit>().stats(false);
         Until(() => Shown("stage0"), 5);
         Host.Tap(GameObject.Find("stage0"));
-        Until(() => Scenes.Last == "FadeIN", 5);
-        Host.Run(2);
-        Fire(6);
+        Until(() => GameObject.Find("GameController"), 5);
+        Until(() => !GameObject.Find("Call_title"), 10);
+        Fire(5);
         Console.WriteLine("practice shots left: " + GameObject.Find("bulletsUI").GetComponent<Text>().text);
         Until(() => Scenes.Last == "map_A", 10);
 
         Until(() => Shown("stage1"), 5);
         Host.Tap(GameObject.Find("stage1"));
-        Until(() => Scenes.Last == "FadeIN", 5);
+        Until(() => GameObject.Find("GameController"), 5);
         Until(() => !GameObject.Find("Call_title"), 10);
         Fire(0.1f);
         GameObject ball = GameObject.FindWithTag("Bullets"), enemy = GameObject.Find("enemy");
