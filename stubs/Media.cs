@@ -41,8 +41,8 @@ namespace UnityEngine
         public string text;
     }
 
-    public enum LightType { Spot, Directional, Point }
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightType { Directional, Point }
+    public enum LightShadows { None, Hard }
 
     public class Light : Behaviour
     {
@@ -117,12 +117,11 @@ namespace UnityEngine
     }
 
     public enum KeyCode { None, Space }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     public static class Input
