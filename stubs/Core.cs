@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object x ? this == x : o == null && !Alive(this);
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name;
 
         public static void Destroy(Object obj, float t = 0f) => Host.Destroy(obj, t);
         public static T Instantiate<T>(T original) where T : Object => (T)(Object)Host.Copy((GameObject)(Object)original, null, null);
@@ -227,8 +226,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.02f;
-        public static int frameCount { get; internal set; }
-        public static float time => (float)(frameCount * 0.02);
+        internal static int frameCount;
+        internal static float time => (float)(frameCount * 0.02);
     }
 
     public static class Debug

@@ -19,7 +19,7 @@ namespace UnityEngine
     public class Renderer : Behaviour
     {
         Material own;
-        public Material material { get => own ??= new Material(); set => own = value; }
+        public Material material => own ??= new Material();
         internal override Component Copy() { var r = (Renderer)base.Copy(); r.own = own?.Copy(); return r; }
     }
 

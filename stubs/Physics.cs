@@ -155,7 +155,7 @@ namespace UnityEngine
                 if (d >= 0 && d <= best)
                 {
                     best = d;
-                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * d, distance = d };
+                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * d };
                 }
             }
             return hitInfo.collider;

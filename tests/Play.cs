@@ -60,6 +60,14 @@ static class Play
 
     public static void Hit(GameObject target, GameObject other, Vector3 v) => target.SendMessage("OnCollisionEnter", new Collision(other, v));
 
+    /// <summary>A "deads" contact knocks out the stage's enemy.</summary>
+    public static void KnockOut()
+    {
+        GameObject d = Scenes.Obj("deads");
+        d.tag = "deads";
+        Hit(GameObject.Find("enemy"), d, Vector3.zero);
+    }
+
     public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
     public static string Shots => Get<UnityEngine.UI.Text>("bulletsUI").text;

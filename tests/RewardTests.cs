@@ -28,13 +28,6 @@ public class RewardTests
         return f;
     }
 
-    static void KnockOut()
-    {
-        GameObject d = Scenes.Obj("deads");
-        d.tag = "deads";
-        Play.Hit(GameObject.Find("enemy"), d, Vector3.zero);
-    }
-
     [Fact]
     public void A_chest_the_flag_and_a_bonus_reward_and_keep_it_after_a_clear()
     {
@@ -57,7 +50,7 @@ public class RewardTests
         Assert.NotNull(GameObject.Find("star_particle2(Clone)"));
         Assert.Equal(0, Masters.Settings.Bullets[4] + Masters.area_A.flag[63]);
 
-        KnockOut();
+        Play.KnockOut();
         Host.Run(2.2f);
         Assert.Equal((1, 1), (Masters.Settings.Bullets[4], Masters.area_A.flag[63]));
     }
@@ -83,7 +76,7 @@ public class RewardTests
         chest = Chest(true);
         Host.Step();
         Play.Hit(chest.gameObject, Ball(), Vector3.zero);
-        KnockOut();
+        Play.KnockOut();
         Host.Run(2.2f);
         Assert.Equal((1, 10), (Masters.Settings.Bullets[4], Masters.ItemGet_No));
     }

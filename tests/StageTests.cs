@@ -4,15 +4,6 @@ using Xunit;
 
 public class StageTests
 {
-    static GameObject Deads()
-    {
-        GameObject d = Scenes.Obj("deads");
-        d.tag = "deads";
-        return d;
-    }
-
-    static void KnockOut() => Play.Hit(GameObject.Find("enemy"), Deads(), Vector3.zero);
-
     static string[] BannerTexts()
     {
         string[] texts = null;
@@ -86,7 +77,7 @@ public class StageTests
         Masters.Stage_text[stage, 9] = conditions;
         Play.Stage(stage);
         during?.Invoke();
-        KnockOut();
+        Play.KnockOut();
         BannerTexts();
         return Masters.area_A.medal[stage];
     }
@@ -138,7 +129,7 @@ public class StageTests
         block.AddComponent<Faul_checker>();
         block.SendMessage("OnTriggerExit", outs.GetComponent<Collider>());
         Host.Step();
-        KnockOut();
+        Play.KnockOut();
         string[] texts = BannerTexts();
         Assert.Equal("Mission failured...", texts[1]);
         Assert.False(Masters.StageClear);
@@ -165,7 +156,7 @@ public class StageTests
         Play.Title();
         Masters.area_A.StageProgress = 1;
         Play.Stage(1);
-        KnockOut();
+        Play.KnockOut();
         Host.Run(1.5f);
         Masters.isFaul = true;
         Assert.Equal("Mission Complete!!", BannerTexts()[1]);
