@@ -32,7 +32,8 @@ public static class Scenes
         if (scene == "title") Title();
         else if (scene == "map_A") MapA();
         else if (scene.StartsWith("stage")) Stage(int.Parse(scene.Substring(5)));
-        else if (scene.StartsWith("cannon_")) Cannon();
+        else if (scene.StartsWith("cannon_")) Cannon(scene.Substring(7));
+        else if (scene == "GodHand") GodHand();
     }
 
     public static GameObject Obj(string name, GameObject parent = null, params Type[] types)
@@ -105,7 +106,7 @@ public static class Scenes
         st.hiscore = Label("hiscore", banner);
         st.isScore = Label("isScore", banner);
         st.medals = Enumerable.Range(0, 3).Select(i => Obj("medal" + i, banner, typeof(RectTransform), typeof(Image)).GetComponent<Image>()).ToArray();
-        Obj("Sub_Camera", null, typeof(Camera));
+        GameObject subCamera = Obj("Sub_Camera", null, typeof(Camera));
         Obj("SkyDome_pre", null, typeof(AudioSource));
         GameObject floor = Obj("floor", null, typeof(BoxCollider), typeof(AudioSource), typeof(stomp));
         floor.tag = "Floor";
@@ -135,13 +136,15 @@ public static class Scenes
         GameContl g = gc.GetComponent<GameContl>();
         g.Boss = enemy;
         g.SubCamTar = Obj("SubCamTar", null);
+        subCamera.transform.parent = g.SubCamTar.transform;
+        subCamera.transform.localPosition = new Vector3(0, 3, -12);
         g.Start_sound = Clip("ready", 1f);
     }
 
-    public static void Cannon()
+    public static void Cannon(string n)
     {
         GameObject rig = Obj("CameraRig", null, typeof(CameraController));
-        GameObject cannon = Obj("Cannon_1", rig, typeof(Animator));
+        GameObject cannon = Obj("Cannon_" + n, rig, typeof(Animator));
         GameObject overs = Obj("overs", cannon, typeof(BoxCollider));
         overs.layer = LayerMask.NameToLayer("overs");
         GameObject barrel = Obj("barrel", cannon);
@@ -158,6 +161,17 @@ public static class Scenes
         cc.Cannon = cannon;
         cc.bazz = barrel;
         Obj("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+    }
+
+    // The hand sweeps across the view from one side of its pivot, at the cannon.
+    static void GodHand()
+    {
+        GameObject pivot = Obj("GodHand");
+        GameObject hand = Obj("hand", pivot, typeof(BoxCollider), typeof(Rigidbody), typeof(GodHand));
+        hand.transform.localPosition = new Vector3(-17, 1, 0);
+        hand.transform.localScale = new Vector3(1, 4, 1);
+        hand.GetComponent<Rigidbody>().isKinematic = true;
+        hand.GetComponent<GodHand>().rotPoint = pivot;
     }
 }
 

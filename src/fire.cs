@@ -26,11 +26,7 @@ public class fire : MonoBehaviour
     {
         while (true)
         {
-            // The hit result is not checked; on a miss hits keeps its old value, so the mark may
-            // use a stale point.
-            Physics.Raycast(transform.position, transform.TransformDirection(Vector3.up), out hits, 20f);
-
-            if (Vector3.Distance(hits.point, transform.position) < SetDis)
+            if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.up), out hits, 20f) && Vector3.Distance(hits.point, transform.position) < SetDis)
             {
                 // Puts the mark 2 units short of the hit, but never closer than 1; a hit 2.5 away
                 // gives 1.

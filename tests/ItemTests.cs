@@ -41,9 +41,7 @@ public class ItemTests
         Assert.NotEqual(new Vector3(0, -0.5f, 0), GameObject.Find("floor").transform.position);
         Host.Run(0.6f);
         Assert.Equal(Vector3.zero, GameObject.Find("floor").transform.position);
-        hand.gogo();
-        Host.Step();
-        Assert.Equal("GodHand", Scenes.Last);
+        Play.HandSweeps(hand.gogo);
         Assert.Equal(0, Masters.Settings.item[1] + Masters.Settings.item[3]);
 
         Assert.True(Usable(giveUp));

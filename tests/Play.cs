@@ -68,6 +68,22 @@ static class Play
         Hit(GameObject.Find("enemy"), d, Vector3.zero);
     }
 
+    /// <summary>With the view turned, calls the hand: it turns with the camera's yaw, sweeps to local x 17 and is gone after its 2 s.</summary>
+    public static void HandSweeps(Action call)
+    {
+        GameObject.Find("CameraRig").transform.eulerAngles = new Vector3(0, 30, 0);
+        Host.Run(3);
+        call();
+        Host.Step(2);
+        Assert.Equal("GodHand", Scenes.Last);
+        Transform hand = GameObject.Find("hand").transform;
+        Assert.Equal(30, hand.parent.eulerAngles.y, 0);
+        Host.Run(2);
+        Assert.Equal(17, hand.localPosition.x, 1);
+        Host.Run(0.2f);
+        Assert.False(GameObject.Find("hand"));
+    }
+
     public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
     public static string Shots => Get<UnityEngine.UI.Text>("bulletsUI").text;

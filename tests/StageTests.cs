@@ -20,6 +20,13 @@ public class StageTests
     {
         Play.Title();
         Play.Stage(1);
+        Transform muzzle = GameObject.Find("fire").transform, mark = muzzle.GetComponent<fire>().targetMark.transform;
+        Assert.Equal(6, mark.localPosition.y);
+        GameObject inLine = Scenes.Obj("in the line", null, typeof(SphereCollider));
+        inLine.transform.position = muzzle.position + muzzle.TransformDirection(Vector3.up) * 4.5f;
+        Host.Step();
+        Assert.Equal(2, mark.localPosition.y, 3);
+        Object.Destroy(inLine);
         Scenes.Obj("fire sound").AddComponent<AS_main>();
         GameObject.Find("see").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
         GameObject.Find("see").SendMessage("hi");
@@ -169,10 +176,8 @@ public class StageTests
         Play.Title();
         Play.Stage(0);
         Assert.Equal("× 5", Play.Shots);
-        Masters.stop_fire = true;
-        Host.Step(2);
-        Assert.Equal("GodHand", Scenes.Last);
-        Host.Run(4.1f);
+        Play.HandSweeps(() => Masters.stop_fire = true);
+        Host.Run(1.9f);
         Assert.False(Masters.stop_fire);
         Play.Fire(4.1f);
         Assert.Equal("× 0", Play.Shots);
