@@ -53,7 +53,8 @@ public class Bullet : MonoBehaviour
 						// 40/80 = 1.5 times C_Pow.
 						if (transform.eulerAngles.z < 40)
 								C_Pow *= (1 + (40 - transform.eulerAngles.z) / 80);
-				} else if (Masters.Settings.SetBullet == 7) {
+				}
+				if (Masters.Settings.SetBullet == 7) {
 						// Swaps the end-of-life effect prefab, so the bomb spawns a different
 						// object in Fire.
 						poff = Resources.Load ("Bullet_Explosion")as GameObject;

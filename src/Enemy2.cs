@@ -156,7 +156,7 @@ public class Enemy2 : MonoBehaviour { //弾に反応して飲む・ジャンプ�
 	}
 
 	IEnumerator Deads() {
-		if (!Masters.isFaul) {
+		if (!Masters.isFaul && !isDead) {
 			isDead = true;
 			// Radar stays off for good once dead.
 			Radar.GetComponent<Collider> ().enabled = false;

@@ -584,8 +584,8 @@ public class GameContl : MonoBehaviour
 	IEnumerator testSet (){
 		SceneManager.LoadScene ("test_master", LoadSceneMode.Additive);
 		Masters.Stage_Number = 2;
-		Masters.Cannons_text [Masters.Settings.SetCannon, 1] = "0.9";
-		Masters.Cannons_text [Masters.Settings.SetCannon, 2] = "320";
+		Masters.Cannons_text [2, 1] = "0.9";
+		Masters.Cannons_text [2, 2] = "320";
 		Masters.Stage_text [Masters.Stage_Number, 5] = "-1";
 		Masters.Stage_text [Masters.Stage_Number, 6] = "-1";
 		Bullet_size = 5;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sets the main texture tiling from ScaleSize and shifts the offset in tile units; ScaleSize 4
-/// with Offsets (1,2) gives scale 0.25 and offset (0.25,0.5). isNormal moves the normal map by the same offset.
+/// with Offsets (1,2) gives scale 0.25 and offset (0.25,0.5). isNormal tiles and moves the normal map the same way.
 /// </summary>
 public class UV_Set : MonoBehaviour
 {
@@ -15,6 +15,7 @@ public class UV_Set : MonoBehaviour
         GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(1 / ScaleSize * Offsets.x, 1 / ScaleSize * Offsets.y));
         if (isNormal)
         {
+            GetComponent<Renderer>().material.SetTextureScale("_BumpMap", new Vector2(1 / ScaleSize, 1 / ScaleSize));
             GetComponent<Renderer>().material.SetTextureOffset("_BumpMap", new Vector2(1 / ScaleSize * Offsets.x, 1 / ScaleSize * Offsets.y));
         }
 

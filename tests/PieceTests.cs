@@ -58,8 +58,10 @@ public class PieceTests
         Assert.Equal((0f, 20f), (wood.RearLeft.brakeTorque, wood.RearLeft.motorTorque));
         GameObject ball = Ball(new Vector3(0, 3, 0));
         ball.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
+        bump.transform.position = new Vector3(0, 4, 0);
         bump.SendMessage("OnTriggerEnter", ball.GetComponent<Collider>());
         Assert.Equal(1f - 250 * 0.02f, ball.GetComponent<Rigidbody>().velocity.z, 2);
+        Assert.Equal(0.02f, ball.GetComponent<Rigidbody>().velocity.y, 3);
         Host.Step();
         Assert.Equal(ball.transform.position, ghost.transform.position);
         Host.Run(1.5f);
