@@ -133,7 +133,7 @@ public class Bullet : MonoBehaviour
 						float hight = transform.position.y;
 						GameObject po_light = new GameObject ("po_light");
 						po_light.transform.parent = this.gameObject.transform;
-						po_light.transform.localPosition = new Vector3 (0, 0, 0);
+						po_light.transform.localPosition = Vector3.zero;
 						po_light.AddComponent<Light> ();
 						po_light.GetComponent<Light> ().type = LightType.Point;
 						po_light.GetComponent<Light> ().color = Color.yellow;
@@ -181,9 +181,9 @@ public class Bullet : MonoBehaviour
 		{
 				// The atlas is 4 by 4 cells of 0.25; e.g. ball 6 gives column 1, row 1, offset
 				// (0.25, -0.25).
-				int Rows = Mathf.FloorToInt ((Masters.Settings.SetBullet - 1) / 4);
+				int Rows = (Masters.Settings.SetBullet - 1) / 4;
 				Offsets = new Vector2 ((Masters.Settings.SetBullet - 1) % 4 * 0.25f, Rows * -0.25f);
-				GetComponent<Renderer> ().material.SetTextureOffset ("_MainTex", new Vector2 (1 * Offsets.x, 1 * Offsets.y));
+				GetComponent<Renderer> ().material.SetTextureOffset ("_MainTex", Offsets);
 				//Superballの色を変更
 				if (Masters.Settings.SetBullet == 4) {
 						gameObject.GetComponent<Renderer> ().material.color = new Color (0.549019635f, 0.549019635f, 0.549019635f);

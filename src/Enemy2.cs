@@ -43,7 +43,7 @@ public class Enemy2 : MonoBehaviour { //弾に反応して飲む・ジャンプ�
 			spp = col.GetComponent<Rigidbody> ().velocity.magnitude; //ぶつかった弾の速さを得る
 			// Only the height difference matters: a bullet less than 1.5 above drinks, a higher
 			// one jumps.
-			Vector3 hieit = (col.transform.position) - transform.position; //自身とぶつかった弾との高さの差
+			Vector3 hieit = col.transform.position - transform.position; //自身とぶつかった弾との高さの差
 
 			if (hieit.y < 1.5f) { 
 				StartCoroutine ("drink", col.transform.position);

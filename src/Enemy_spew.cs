@@ -49,9 +49,8 @@ public class Enemy_spew : MonoBehaviour {
 	void LookPlayer() {
 		Vector3 playerDirection_forward = Vector3.Normalize(player.transform.worldToLocalMatrix.GetRow(2)); 
 		Vector3 playerDirection_right = Vector3.Normalize(player.transform.worldToLocalMatrix.GetRow(0));
-		// 57.29578 is degrees per radian, so dir is 0 to 180, flipped to 180 to 360 when the dot
-		// with the player's right is positive.
-		float dir = 57.29578f * Mathf.Acos (Vector3.Dot (enmDirection_forward, playerDirection_forward));
+		// dir is 0 to 180 degrees, flipped to 180 to 360 when the dot with the player's right is positive.
+		float dir = Mathf.Rad2Deg * Mathf.Acos (Vector3.Dot (enmDirection_forward, playerDirection_forward));
 		if (Vector3.Dot (enmDirection_forward, playerDirection_right) > 0) {
 			dir = 360 - dir;
 		}
@@ -76,7 +75,7 @@ public class Enemy_spew : MonoBehaviour {
 		shotCnt++;
 		if (shotCnt > shotLag) {
 			// Spawned 2 units along enmDirection_forward and 1 unit up.
-			Instantiate (spew, transform.position + enmDirection_forward*2 + transform.up * 1, transform.rotation);
+			Instantiate (spew, transform.position + enmDirection_forward*2 + transform.up, transform.rotation);
 			shotCnt = 0;
 		}
 	}

@@ -9,7 +9,7 @@ public class GodHand : MonoBehaviour
     {
         float Cr = Camera.main.transform.eulerAngles.y;
         // Aligns the pivot with the camera yaw so the sweep runs across the view.
-        rotPoint.gameObject.transform.eulerAngles = new Vector3(0, Cr, 0);
+        rotPoint.transform.eulerAngles = new Vector3(0, Cr, 0);
         StartCoroutine("goHand");
     }
 

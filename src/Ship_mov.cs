@@ -17,7 +17,7 @@ public class Ship_mov : MonoBehaviour
 	wind+=Time.deltaTime;
 	yield return null;
 	}
-	mast.GetComponent<Cloth>().externalAcceleration=new Vector3(0,0,30);
+	mast.externalAcceleration=new Vector3(0,0,30);
 				gameObject.GetComponent<WoodCar>().neverRun(50);
 	}
 		void Update ()

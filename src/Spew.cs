@@ -40,7 +40,7 @@ public class Spew : MonoBehaviour
 						}
 				}
 				if(c.gameObject.tag=="deads"&&!onGround){
-				GameObject.Find ("GameController").gameObject.SendMessage ("Del_bullet");
+				GameObject.Find ("GameController").SendMessage ("Del_bullet");
 				}
 		}
 

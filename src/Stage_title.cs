@@ -44,7 +44,7 @@ public class Stage_title : MonoBehaviour
 						stage.text = "Stage " + st;
 				}
 				for (int i = 0; i < 3; i++) {
-						medals [i].GetComponent<Image> ().enabled = false;
+						medals [i].enabled = false;
 				}
 				// Index st reads area_A.score directly, so a stage number outside that array
 				// throws here.
@@ -75,7 +75,7 @@ public class Stage_title : MonoBehaviour
 				isScore.enabled = false;
 				hiscore.enabled = false;
 				for (int i = 0; i < 3; i++) {
-						medals [i].GetComponent<Image> ().enabled = false;
+						medals [i].enabled = false;
 				}
 				if (Masters.Languages == 0) {
 						title.font = JP;

@@ -32,14 +32,14 @@ public class note_contl : MonoBehaviour
         // The guard collider is on only while the panel is shown.
         guard.GetComponent<Collider>().enabled = true;
         yield return new WaitForSeconds(time);
-        Vector3 fixPos = new Vector3(-Icon_length / 2, transform.position.y, ((icon_Hight * 0.8f)));
+        Vector3 fixPos = new Vector3(-Icon_length / 2, transform.position.y, icon_Hight * 0.8f);
         iTween.MoveTo(gameObject, iTween.Hash("x", fixPos.x, "time", 1f, "islocal", true));   //本体を動かして表示し、タップしたらどっか消置していく・・・
     }
 
     private void Close(bool can)
     {
         guard.GetComponent<Collider>().enabled = false;
-        Vector3 close = new Vector3(world_end.x + 1f, transform.position.y, ((icon_Hight * 0.8f)));
+        Vector3 close = new Vector3(world_end.x + 1f, transform.position.y, icon_Hight * 0.8f);
         iTween.MoveTo(gameObject, iTween.Hash("x", close.x, "time", 1f, "islocal", true));   //本体を動かして表示し、タップしたらどっか消置していく・・・
     }
 }
