@@ -15,7 +15,7 @@ public class Bullet : MonoBehaviour
 		private float pow;
 		private float acc;
 		private float weight;
-		private float scls;
+		private float scale;
 		private float life;
 		private float C_Acc;
 		private float C_Pow;
@@ -27,7 +27,7 @@ public class Bullet : MonoBehaviour
 				// Columns are read by fixed index, so Bullets_text rows must keep this column
 				// order; a non-numeric cell throws in float.Parse.
 				weight = float.Parse (Masters.Bullets_text [Masters.Settings.SetBullet, 1]);
-				scls = float.Parse (Masters.Bullets_text [Masters.Settings.SetBullet, 2]);
+				scale = float.Parse (Masters.Bullets_text [Masters.Settings.SetBullet, 2]);
 				life = float.Parse (Masters.Bullets_text [Masters.Settings.SetBullet, 3]);
 				acc = float.Parse (Masters.Bullets_text [Masters.Settings.SetBullet, 4]);
 				C_Pow = float.Parse (Masters.Cannons_text [Masters.Settings.SetCannon, 0]);
@@ -36,7 +36,7 @@ public class Bullet : MonoBehaviour
 				BulletsFace ();
 				Se = GetComponent<AudioSource> ();
 				//サイズを小さく
-				transform.localScale = new Vector3 (scls, scls, scls);
+				transform.localScale = new Vector3 (scale, scale, scale);
 				GetComponent<Rigidbody> ().useGravity = true;
 				GetComponent<Rigidbody> ().mass = weight;
 				//左右の精度の計算
@@ -45,7 +45,7 @@ public class Bullet : MonoBehaviour
 						allacc = 0;
 				// The spread is a sideways fraction of forward added to up, so it tilts the shot
 				// rather than scaling it.
-				float accs = Random.Range (-allacc, allacc);
+				float spread = Random.Range (-allacc, allacc);
 				//大砲に依存するボールの効果
 				if (Masters.Settings.SetCannon == 6) {
 						life ++;
@@ -61,7 +61,7 @@ public class Bullet : MonoBehaviour
 				}
 				// Force is applied once here; mass was set above, so heavier balls leave slower
 				// for the same power.
-				GetComponent<Rigidbody> ().AddForce ((this.transform.up + this.transform.forward * accs) * (pow * C_Pow));
+				GetComponent<Rigidbody> ().AddForce ((this.transform.up + this.transform.forward * spread) * (pow * C_Pow));
 				gameObject.tag = "Bullets";
 				//生命体力のコルーチンスタート
 				StartCoroutine ("Fire");

@@ -31,8 +31,8 @@ public class CameraController : MonoBehaviour
 		L_limmit = float.Parse (Masters.Stage_text [Masters.Stage_Number, 5]);
 		R_limmit = float.Parse (Masters.Stage_text [Masters.Stage_Number, 6]);
 		//カメラモーションの開始座標
-		float Sy = GameObject.Find ("GameController").transform.position.y - 40;
-		transform.position = new Vector3 (0, Sy, 0);
+		float startY = GameObject.Find ("GameController").transform.position.y - 40;
+		transform.position = new Vector3 (0, startY, 0);
 		//カメラから参照するオブジェクトをGETしておく
 		baz_anim = Cannon.GetComponent<Animator> ();
 		cannon_pos = Cannon.transform.localPosition;

@@ -18,7 +18,7 @@ public class Enemy2 : MonoBehaviour { //弾に反応して飲む・ジャンプ�
 	public GameObject myEnemy;
 	public GameObject body_color;
 	public GameObject Radar; //自身の正面のオブジェクト
-	private float spp; //ぶつかった弾の速さ
+	private float bulletSpeed; //ぶつかった弾の速さ
 	public GameObject dead_soul;
 	public GameObject bomb_soul;
 	private bool isDead;
@@ -40,12 +40,12 @@ public class Enemy2 : MonoBehaviour { //弾に反応して飲む・ジャンプ�
 
 	void OnTriggerEnter(Collider col) {
 		if (col.gameObject.tag == "Bullets" && !invinsible) {
-			spp = col.GetComponent<Rigidbody> ().velocity.magnitude; //ぶつかった弾の速さを得る
+			bulletSpeed = col.GetComponent<Rigidbody> ().velocity.magnitude; //ぶつかった弾の速さを得る
 			// Only the height difference matters: a bullet less than 1.5 above drinks, a higher
 			// one jumps.
-			Vector3 hieit = col.transform.position - transform.position; //自身とぶつかった弾との高さの差
+			Vector3 offset = col.transform.position - transform.position; //自身とぶつかった弾との高さの差
 
-			if (hieit.y < 1.5f) { 
+			if (offset.y < 1.5f) { 
 				StartCoroutine ("drink", col.transform.position);
 			} else {
 				StartCoroutine ("jumps", col.transform.position);
@@ -53,24 +53,24 @@ public class Enemy2 : MonoBehaviour { //弾に反応して飲む・ジャンプ�
 		}
 	}
 
-	IEnumerator jumps(Vector3 tags) {
+	IEnumerator jumps(Vector3 target) {
 		invinsible = true; //無敵状態にする
 		// Faster bullets give shorter jumps, e.g. a bullet at 24 gives 12 / 24 = 0.5 s.
-		float JampSpeed = 12f / spp;
+		float jumpTime = 12f / bulletSpeed;
 		anim.SetTrigger ("isJump"); //アニメーターの操作
 		// Only y moves, to one unit below the bullet.
-		iTween.MoveTo(gameObject, iTween.Hash("y", tags.y - 1, "time", JampSpeed));
-		iTween.LookTo (gameObject, new Vector3 (tags.x, transform.position.y, tags.z), 0.3f);
+		iTween.MoveTo(gameObject, iTween.Hash("y", target.y - 1, "time", jumpTime));
+		iTween.LookTo (gameObject, new Vector3 (target.x, transform.position.y, target.z), 0.3f);
 		// Ignores bullets and collisions for 2.3 s.
 		yield return new WaitForSeconds (2.3f);
 		invinsible = false;
-		spp = 0;
+		bulletSpeed = 0;
 	}
 
-	IEnumerator drink (Vector3 tags) {
+	IEnumerator drink (Vector3 target) {
 		invinsible = true;
 		anim.SetTrigger ("isDrink");
-		iTween.LookTo (gameObject, new Vector3 (tags.x, transform.position.y, tags.z), 0.3f);
+		iTween.LookTo (gameObject, new Vector3 (target.x, transform.position.y, target.z), 0.3f);
 		yield return new WaitForSeconds (2.3f);
 		invinsible = false;
 	}
@@ -128,9 +128,9 @@ public class Enemy2 : MonoBehaviour { //弾に反応して飲む・ジャンプ�
 	IEnumerator explosions() {
 
 		// The sound object is parented, so it follows this enemy.
-		GameObject bom = Instantiate (bomb_sound);
-		bom.transform.parent = gameObject.transform;
-		bom.transform.localPosition = new Vector3(0, 1.5f, -0.5f);
+		GameObject sound = Instantiate (bomb_sound);
+		sound.transform.parent = gameObject.transform;
+		sound.transform.localPosition = new Vector3(0, 1.5f, -0.5f);
 
 		yield return new WaitForSeconds (0.1f);
 		// Each explosion costs a third of maxHP, e.g. 1.33 when maxHP is 4.

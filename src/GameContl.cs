@@ -134,10 +134,10 @@ public class GameContl : MonoBehaviour
 		Sub_CAM = GameObject.Find ("Sub_Camera").GetComponent<Camera> ();
 
 		//ブロック最大数取得
-		var mass = GameObject.FindGameObjectsWithTag ("blocks");
+		var blocks = GameObject.FindGameObjectsWithTag ("blocks");
 		// Counted once at start; the clear bonuses and medal conditions compare the surviving
 		// blocks to this number.
-		block_cunt = mass.Length;
+		block_cunt = blocks.Length;
 
 		this.fire = GameObject.Find ("fire");//撃つ前の基準取得
 		bulletsUI.SendMessage ("setBullets", Bullet_size);//弾数UI生成
@@ -367,9 +367,9 @@ public class GameContl : MonoBehaviour
 	{
 		HidenUIs ();
 		OptionBody.SendMessage ("hiden");
-		int flag = 1;
+		int medals = 1;
 		// Bonus stages (number 70 and up) start with no base medal; others start with 1.
-		if(Masters.Stage_Number >= 70){flag=0;}
+		if(Masters.Stage_Number >= 70){medals=0;}
 		int BonusTotal = 0;//ボーナス総和
 		StopCoroutine ("BulletCounts");
 		StopCoroutine ("setScore");
@@ -384,7 +384,7 @@ public class GameContl : MonoBehaviour
 			// gives ceil(7.7)=8, so 3440.
 			if (timer < Clear_Time)
 			{
-				flag++;
+				medals++;
 			}
 		}
 		//残り時間ボーナス
@@ -395,15 +395,15 @@ public class GameContl : MonoBehaviour
 		}
 
 		//ステージ条件２クリア確認
-		var mass = GameObject.FindGameObjectsWithTag("blocks");
+		var blocks = GameObject.FindGameObjectsWithTag("blocks");
 		if (Masters.Stage_text [Masters.Stage_Number, 9].Contains("b")) {
-			if (mass.Length == block_cunt)
+			if (blocks.Length == block_cunt)
 			{
-				flag++;
+				medals++;
 			}
 		}
 		//全生存ボーナス
-		if (mass.Length == block_cunt)
+		if (blocks.Length == block_cunt)
 		{
 			BonusTotal += 10000;
 		}
@@ -413,21 +413,21 @@ public class GameContl : MonoBehaviour
 		if (Masters.Stage_text [Masters.Stage_Number, 9].Contains("c")) {
 			// Float so the ratio is not truncated; block_cunt 0 divides by zero and gives NaN or
 			// infinity, not a crash.
-			float bb =block_cunt - (mass.Length + clacks.Length);
+			float broken =block_cunt - (blocks.Length + clacks.Length);
 
-			if((bb / block_cunt )> 0.8f )
+			if((broken / block_cunt )> 0.8f )
 			{
-				flag++;
+				medals++;
 			}
 		}
 		//生存ボーナス
-		BonusTotal += 500 * (block_cunt - (mass.Length + clacks.Length));
+		BonusTotal += 500 * (block_cunt - (blocks.Length + clacks.Length));
 
 		//ステージ条件４クリア確認
 		if (Masters.Stage_text [Masters.Stage_Number, 9].Contains("d")) {
 			if (Bullet_size > 0)
 			{
-				flag++;
+				medals++;
 			}
 		}
 		//残弾ボーナス
@@ -435,22 +435,22 @@ public class GameContl : MonoBehaviour
 
 		//ステージ条件５クリア確認
 		if (Masters.Stage_text [Masters.Stage_Number, 9].Contains("e")) {
-			int x = int.Parse (Masters.Stage_text [Masters.Stage_Number, 4]);
+			int target = int.Parse (Masters.Stage_text [Masters.Stage_Number, 4]);
 			// Column 4 holds the target score and must parse as int when condition "e" is listed.
-			if (x <= BonusTotal + Masters.isScore) {
-				flag++;
+			if (target <= BonusTotal + Masters.isScore) {
+				medals++;
 			}
 		}
 		titleUI.SetActive (true);
-		if (flag >= 3) {
+		if (medals >= 3) {
 			// Caps at 3 medals; the great sound plays whenever 3 or more were earned.
-			flag = 3;//全達成時+1で4になるから
+			medals = 3;//全達成時+1で4になるから
 			GetComponent<AudioSource>().PlayOneShot(great_sound);
 		}else{
 			GetComponent<AudioSource>().PlayOneShot(clear_sound);
 		}
 
-		titleUI.SendMessage ("clearMode", flag );
+		titleUI.SendMessage ("clearMode", medals );
 
 		yield return new WaitForSeconds (0.5f);
 
@@ -458,10 +458,10 @@ public class GameContl : MonoBehaviour
 
 		yield return new WaitForSeconds (1.5f);
 		//メダル獲得枚数分ループ
-		for (int fl=0; fl<flag; fl++) {
+		for (int i=0; i<medals; i++) {
 			//獲得演出。
 			GetComponent<AudioSource>().PlayOneShot(medal_sound);
-			titleUI.SendMessage ("getmedal", fl);
+			titleUI.SendMessage ("getmedal", i);
 			yield return new WaitForSeconds (0.75f);
 		}
 
@@ -479,8 +479,8 @@ public class GameContl : MonoBehaviour
 		}
 
 		//スコア記録
-		if (Masters.area_A.medal [Masters.Stage_Number] < flag) {
-			Masters.area_A.medal [Masters.Stage_Number] = flag;
+		if (Masters.area_A.medal [Masters.Stage_Number] < medals) {
+			Masters.area_A.medal [Masters.Stage_Number] = medals;
 		}
         
 		yield return new WaitForSeconds (3.0F);

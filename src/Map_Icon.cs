@@ -18,11 +18,11 @@ public class Map_Icon : MonoBehaviour
 	void Start ()
 	{
 		// The medal count shifts the atlas column, e.g. 1 medal gives x = 0.1875.
-		int temps=     Masters.area_A.medal[StageNo];
+		int medals=     Masters.area_A.medal[StageNo];
 		GoStage = "stage" + StageNo;
 		//画像とフラッグをメダルの獲得状況に応じて変更する。（フラッグはステージ進行状況に関連）
 		GetComponent<Renderer> ().material.SetTextureScale ("_MainTex", new Vector2 (0.0625f, 0.0625f));
-		GetComponent<Renderer> ().material.SetTextureOffset ("_MainTex", new Vector2 (0.0625f * (2 + temps), -0.0625f * 3));
+		GetComponent<Renderer> ().material.SetTextureOffset ("_MainTex", new Vector2 (0.0625f * (2 + medals), -0.0625f * 3));
 		// Stages past the progress stay hidden; a first unlock sets flag to 1 so the reveal plays
 		// only once.
 		if (Masters.area_A.StageProgress < StageNo) {

@@ -203,16 +203,16 @@ public class Stage_title : MonoBehaviour
 				// val indexes medals, so it must lie in 0..2.
 				medals [val].enabled = true;
 			
-				GameObject getb = Instantiate (Resources.Load ("star_particle2"), Vector3.zero, medals [val].transform.rotation) as GameObject;
-				getb.transform.parent = cam.transform;
-				getb.GetComponent<ParticleSystem> ().startSize = 0.2f;
-				getb.GetComponent<ParticleSystem> ().startSpeed = 5.0f;
+				GameObject burst = Instantiate (Resources.Load ("star_particle2"), Vector3.zero, medals [val].transform.rotation) as GameObject;
+				burst.transform.parent = cam.transform;
+				burst.GetComponent<ParticleSystem> ().startSize = 0.2f;
+				burst.GetComponent<ParticleSystem> ().startSpeed = 5.0f;
 
 				// Spreads the three particle bursts around the camera: val 0, 1 and 2 turn by -y,
 				// 0 and +y degrees.
 				float y = cam.fieldOfView * 0.22f;
-				getb.transform.localPosition = new Vector3 (0.0f, 0.0f, 5f);
-				getb.transform.RotateAround (cam.transform.position, Vector3.up, -y + y * val);
+				burst.transform.localPosition = new Vector3 (0.0f, 0.0f, 5f);
+				burst.transform.RotateAround (cam.transform.position, Vector3.up, -y + y * val);
 		}
 
 

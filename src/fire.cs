@@ -69,8 +69,8 @@ public class fire : MonoBehaviour
     /// </summary>
     private IEnumerator fstFire()
     {
-        GameObject xx = Instantiate(this.Bullet, new Vector3(0, -20, 0), this.gameObject.transform.rotation) as GameObject;
+        GameObject firstBullet = Instantiate(this.Bullet, new Vector3(0, -20, 0), this.gameObject.transform.rotation) as GameObject;
         yield return new WaitForSeconds(0.5f);
-        Destroy(xx);
+        Destroy(firstBullet);
     }
 }

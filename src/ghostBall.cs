@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ghostBall : MonoBehaviour
 {
-		private GameObject sBallet;
+		private GameObject bullet;
 
 		void Start ()
 		{
@@ -14,11 +14,11 @@ public class ghostBall : MonoBehaviour
 		{
 				// Follows the first "Bullets" object every frame, copying its radius, and turns
 				// off when none exists.
-				sBallet = GameObject.FindGameObjectWithTag ("Bullets");
-				if (sBallet != null) {
+				bullet = GameObject.FindGameObjectWithTag ("Bullets");
+				if (bullet != null) {
 						GetComponent<SphereCollider> ().enabled = true;
-						GetComponent<SphereCollider> ().radius = sBallet.GetComponent<SphereCollider> ().radius;
-						transform.position = sBallet.transform.position;
+						GetComponent<SphereCollider> ().radius = bullet.GetComponent<SphereCollider> ().radius;
+						transform.position = bullet.transform.position;
 
 				} else {
 						GetComponent<SphereCollider> ().enabled = false;

@@ -8,24 +8,24 @@ public class stomp : MonoBehaviour
 
 		public void godStomp ()
 		{
-				StartCoroutine ("qeq");	
+				StartCoroutine ("shake");	
 		}
 
-		IEnumerator qeq ()
+		IEnumerator shake ()
 		{
 		
-				float blur = 0;
+				float elapsed = 0;
 				yield return new WaitForSeconds (1f);
 				GetComponent<AudioSource> ().PlayOneShot (st);
 				// Shakes for about one second, with the offset shrinking linearly to zero.
-				while (blur < 1f) {
+				while (elapsed < 1f) {
 			
-						blur += Time.deltaTime;
+						elapsed += Time.deltaTime;
 						float x = Random.Range (-0.2f, 0.2f);
 						float y = Random.Range (-0.15f, 0.15f);
 						float z = Random.Range (-0.2f, 0.2f);
 			
-						transform.position = new Vector3 (x, y, z) * (1 - blur);
+						transform.position = new Vector3 (x, y, z) * (1 - elapsed);
 			
 						yield return null;
 

@@ -8,10 +8,10 @@ using UnityEngine;
 public class validC : MonoBehaviour { //発見者用でRadarに付け足し
 
 	void Start () {
-		StartCoroutine ("vv");
+		StartCoroutine ("switchOn");
 	}
 
-	IEnumerator vv() {
+	IEnumerator switchOn() {
 		yield return new WaitForSeconds (0.5f);
 		GetComponent<SphereCollider> ().enabled = true;
 	}
