@@ -26,12 +26,12 @@ public class Get_bullets : MonoBehaviour
 				cild.GetComponent<Renderer> ().material.SetTextureScale ("_MainTex", new Vector2 (0.0625f, 0.0625f));
 		// Row 0 is skipped; slash marks in column 1 become line breaks.
 		for (int i = 1; i < Masters.Bullets_text.GetLength (0); i ++) {
-			string tmp = null;
-			string[] a = Masters.Bullets_text [i, 1].Split ('/');
-			for (int j=0;j<a.Length; j++) {
-				tmp +=a [j] + '\n';
+			string body = null;
+			string[] parts = Masters.Bullets_text [i, 1].Split ('/');
+			for (int j=0;j<parts.Length; j++) {
+				body +=parts [j] + '\n';
 			}
-			explan [i] = "<b>" + Masters.Bullets_text [i, 0] + "</b>" +'\n' + tmp;
+			explan [i] = "<b>" + Masters.Bullets_text [i, 0] + "</b>" +'\n' + body;
 				}
 				gameObject.GetComponent<Collider> ().enabled = false;
 				cild.GetComponent<Renderer> ().material.SetTextureOffset ("_MainTex", new Vector2 (0, 0.0625f * lines));

@@ -69,7 +69,7 @@ public class fire : MonoBehaviour
     /// </summary>
     private IEnumerator fstFire()
     {
-        GameObject firstBullet = Instantiate(this.Bullet, new Vector3(0, -20, 0), this.gameObject.transform.rotation) as GameObject;
+        GameObject firstBullet = Instantiate(this.Bullet, new Vector3(0, -20, 0), this.gameObject.transform.rotation);
         yield return new WaitForSeconds(0.5f);
         Destroy(firstBullet);
     }
